@@ -103,6 +103,7 @@ namespace SpaceCheeseGame
 				catch
 				{
 					Console.WriteLine("Invalid Value, try again.");
+					numberOfPlayers = 0;
 				}
 			}
 
@@ -191,7 +192,7 @@ namespace SpaceCheeseGame
 			if (playerRandom > 64)
 			{
 				Console.WriteLine("Hit the end of the Universe, and bounced back " + BounceBackFromEnd(playerRandom, 64) + " squares.");
-				playerRandom = playerRandom - BounceBackFromEnd(playerRandom, 64);
+				playerRandom = 64 - BounceBackFromEnd(playerRandom, 64);
 
 				//Double checking for rockets after bouncing...
 				while (RocketInSquare(playerRandom))
