@@ -73,7 +73,7 @@ namespace SpaceCheeseGame.Tests
 			string output = Play("many\n1\n5\n3\nann\nbob\ncy\n", "ResetGame");
 
 			Assert.Equal(3, Get("numberOfPlayers"));
-			Assert.Equal(1, Regex.Matches(output, "Invalid Value").Count);
+			Assert.Single(Regex.Matches(output, "Invalid Value"));
 			Assert.Contains("The name for player 1 is ANN", output);
 			Assert.Contains("The name for player 3 is CY", output);
 			Assert.Equal(new[] { 0, 0, 0 }, new[] { Position(0), Position(1), Position(2) });
