@@ -262,9 +262,15 @@ namespace SpaceCheeseGame
 			// If they want to swap...
 			if (SwapOrRoll == "S")
 			{
-				Console.WriteLine("\n What player (1-4) would like to swap with?");
+				Console.WriteLine("\n What player (1-" + numberOfPlayers + ") would like to swap with?");
 				string swapPlayerWith = Console.ReadLine();
-				int swapPlayerNo = Int32.Parse(swapPlayerWith);
+				int swapPlayerNo;
+				// Only a player in this game can be swapped with.
+				if (!Int32.TryParse(swapPlayerWith, out swapPlayerNo) || swapPlayerNo < 1 || swapPlayerNo > numberOfPlayers)
+				{
+					Console.WriteLine("Invalid command, Cheese Power skipped!");
+					return;
+				}
 				// I had to make the userinput one higher and then subtract one so the user can type 1-4 instead of 0-3 to select which player to swap with.
 				CheeseSwap(i, swapPlayerNo - 1);
 				Console.WriteLine("#SWAPPED WITH PLAYER " + swapPlayerNo + "#");

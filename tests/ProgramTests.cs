@@ -133,6 +133,10 @@ namespace SpaceCheeseGame.Tests
 
 			output = Play("x\n", "IfCheesePowerHit", 0);
 			Assert.Contains("Invalid command, Cheese Power skipped!", output);
+			// Neither a word nor a seat that is not in this game can be swapped with.
+			output = Play("s\ntwo\n", "IfCheesePowerHit", 0) + Play("s\n3\n", "IfCheesePowerHit", 0);
+			Assert.Contains("What player (1-2)", output);
+			Assert.Equal(2, Regex.Matches(output, "Invalid command, Cheese Power skipped!").Count);
 			Assert.Equal(new[] { 33, 8 }, new[] { Position(0), Position(1) });
 		}
 
