@@ -119,8 +119,7 @@ namespace SpaceCheeseGame
 		// Rolling the dice
 		private static int DiceThrow()
 		{
-			int diceRandom = Program.diceRandom.Next(1, 7);
-			return diceRandom;
+			return diceRandom.Next(1, 7);
 		}
 
 		// Checks if any player is hit by a rocket in a square, so they can bounce back. Done this way to check against numberOfPlayers, allowing for changing of number of players in game.
@@ -155,8 +154,7 @@ namespace SpaceCheeseGame
 		private static void CheeseSwap(int playerNo, int swapNo)
 		{
 			int swap = player[playerNo].Position;
-			int swap2 = player[swapNo].Position;
-			player[playerNo].Position = swap2;
+			player[playerNo].Position = player[swapNo].Position;
 			player[swapNo].Position = swap;
 		}
 
@@ -165,7 +163,7 @@ namespace SpaceCheeseGame
 		private static void PlayerInputCheck()
 		{
 			Console.WriteLine("\n Press the ENTER key to roll again");
-			string PlayerInput = Console.ReadLine();
+			Console.ReadLine();
 		}
 
 
@@ -211,8 +209,7 @@ namespace SpaceCheeseGame
 		// To bounce back from the 64th square to provide a calculation.
 		static int BounceBackFromEnd(int position, int totalSquares)
 		{
-			int overflow = (position - totalSquares);
-			return overflow;
+			return position - totalSquares;
 		}
 
 
