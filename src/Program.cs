@@ -139,7 +139,7 @@ namespace SpaceCheeseGame
 		{
 			for (int i = 0; i < numberOfPlayers; i++)
 			{
-				for (int h = 0; h < 8; h++)
+				for (int h = 0; h < cheeseSquares.Length; h++)
 				{
 					if (player[i].Position == squareNo)
 						if (squareNo == cheeseSquares[h])
