@@ -174,35 +174,35 @@ namespace SpaceCheeseGame
 
 
 			// Does a dice throw and then adds it to the player's position, to see where theyre planning to go.
-			int playerRandom = player[PlayerNo].Position + DiceThrow();
+			int newPosition = player[PlayerNo].Position + DiceThrow();
 
 
 			/* Finds if the square they moved to has a rocket in it.
 			 * If so, it loops again until the player isnt on a square with a rocket in it.
 			 */
-			while (RocketInSquare(playerRandom))
+			while (RocketInSquare(newPosition))
 			{
-				Console.WriteLine("Rocket In Square " + playerRandom + ", bounced to square " + (playerRandom + 1) + ".");
-				playerRandom++;
+				Console.WriteLine("Rocket In Square " + newPosition + ", bounced to square " + (newPosition + 1) + ".");
+				newPosition++;
 			}
 
 			// Ensuring that the players dont travel beyond 64 squares and skip the squaml.
-			if (playerRandom > 64)
+			if (newPosition > 64)
 			{
-				Console.WriteLine("Hit the end of the Universe, and bounced back " + BounceBackFromEnd(playerRandom, 64) + " squares.");
-				playerRandom = 64 - BounceBackFromEnd(playerRandom, 64);
+				Console.WriteLine("Hit the end of the Universe, and bounced back " + BounceBackFromEnd(newPosition, 64) + " squares.");
+				newPosition = 64 - BounceBackFromEnd(newPosition, 64);
 
 				//Double checking for rockets after bouncing...
-				while (RocketInSquare(playerRandom))
+				while (RocketInSquare(newPosition))
 				{
-					Console.WriteLine("Rocket In Square " + playerRandom + ", bounced to square " + (playerRandom - 1) + ".");
-					playerRandom--;
+					Console.WriteLine("Rocket In Square " + newPosition + ", bounced to square " + (newPosition - 1) + ".");
+					newPosition--;
 				}
 			}
 
 
 			// Assigning the result to the player again.
-			player[PlayerNo].Position = playerRandom;
+			player[PlayerNo].Position = newPosition;
 
 		}
 
